@@ -367,7 +367,7 @@ public class InGameHudManager : MonoBehaviour
                 completedObjective = true;
                 GameObject.Find("OverlayCanvas").transform.FindChild("Animacao").gameObject.SetActive(true);
                 GameManager.instance.animationIsPlaying = true;
-                GameObject.Find("OverlayCanvas").transform.FindChild("Animacao").gameObject.GetComponent<Animator>().Play(("New Animation"));
+                GameObject.Find("OverlayCanvas").transform.FindChild("Animacao").gameObject.GetComponent<Animator>().Play("New Animation");
                 GameManager.instance.DisableAnim();
             }
         }
