@@ -3,7 +3,7 @@ using UnityEngine;
 using Facebook.Unity;
 using Xunit;
 
-// one test a job of shared/JOBS.md, then the branches they rest on; each on a fresh scene, one at a time
+// the HUD through the InGame scene, then the branches it rests on; each test on a fresh scene, one at a time
 public class InGameTests
 {
     static InGameHudManager hud => InGame.hud;
